@@ -3,7 +3,6 @@ using Sirenix.OdinInspector;
 using UnityEngine;
 using TMPro;
 using UnityEngine.UI;
-using DG.Tweening;
 /// <summary>
 /// One row of a form: a fixed label or a pair of dropdowns, each checked against its expected
 /// solution.

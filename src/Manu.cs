@@ -42,14 +42,11 @@ public class Manu : MonoBehaviour
     }
 
     /// <summary>
-    /// Color alpha runs from 0 to 1, so against 255 the loop never ends on its own. It stays
-    /// running until stopped or destroyed.
+    /// Color alpha runs from 0 to 1, so the fade ends once the image is opaque.
     /// </summary>
     public IEnumerator FadeIn()
     {
-        float t = 255;
-
-        while(t >= image.color.a)
+        while(image.color.a < 1)
         {
             // fadeSpeed is added each frame, not scaled by time, so the fade speed depends on
             // frame rate.
@@ -60,9 +57,7 @@ public class Manu : MonoBehaviour
 
     public IEnumerator FadeInWin()
     {
-        float t = 255;
-
-        while (t >= winImage.color.a)
+        while (winImage.color.a < 1)
         {
             winImage.color = winImage.color + new Color(0, 0, 0, fadeSpeed);
             yield return new WaitForEndOfFrame();

@@ -52,8 +52,8 @@ public class RobinMovement : MonoBehaviour
     bool canDetachJump;
     bool canWallJump;
     /// <summary>
-    /// Set true on a jump press and never cleared here, so the Jump trigger fires every frame after
-    /// the first jump.
+    /// True in the frame of a jump press while a first jump is available, so the Jump trigger fires
+    /// once a jump.
     /// </summary>
     bool isJumping;
     [SerializeField] float dJumpDelay;
@@ -206,6 +206,7 @@ public class RobinMovement : MonoBehaviour
     /// </summary>
     void Jump()
     {
+        isJumping = false;
         if(Input.GetButtonDown("Jump"))
         {
             if (canJump)
@@ -285,11 +286,11 @@ public class RobinMovement : MonoBehaviour
         if (isGrounded)                 // Deceleration when stopping in grounded condition
         {
             // Friction is used on the ground and airFriction in the air, both each physics step.
-            phy.ApplyMovement("Decelerate", friction, AxisType.z, ValueType.value);
+            phy.ApplyMovement("Decelerate", friction, AxisType.x, ValueType.value);
         }
         if (!isGrounded)                // Deceleration when stopping in ungrounded condition
         {
-            phy.ApplyMovement("Decelerate", airFriction, AxisType.z, ValueType.value);
+            phy.ApplyMovement("Decelerate", airFriction, AxisType.x, ValueType.value);
         }
     }
     void HandleInputs()

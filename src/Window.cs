@@ -1,6 +1,5 @@
 using Sirenix.OdinInspector;
 using System.Runtime.Serialization.Formatters;
-using DG.Tweening;
 using UnityEngine;
 
 /// <summary>
@@ -14,7 +13,7 @@ public class Window : MonoBehaviour
     private bool currentlyActive;
     [SerializeField] private SpriteRenderer mySprite;
 
-    public enum WindowType { FOLDER, IMAGE, TEXT }
+    public enum WindowType { FOLDER, IMAGE, TEXT, navigator }
     public WindowType windowType;
 
     [HideInInspector] public Transform playerTr;

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class EnemyArcher : MonoBehaviour
+{
+    public void Die()
+    {
+        Destroy(gameObject);
+    }
+}

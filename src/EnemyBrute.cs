@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class EnemyBrute : MonoBehaviour
+{
+    public void Die()
+    {
+        Destroy(gameObject);
+    }
+}
