@@ -21,12 +21,11 @@ namespace UnityEngine
 		public bool GetBool(string name) => bools.GetValueOrDefault(name) || (triggers.TryGetValue(name, out int frame) && frame == Time.frameCount);
 	}
 
+	/// <summary>Emits nothing.</summary>
 	public class ParticleSystem : Component
 	{
-		public bool isPlaying { get; private set; }
-
-		public void Play() => isPlaying = true;
-		public void Stop() => isPlaying = false;
+		public void Play() { }
+		public void Stop() { }
 	}
 
 	public class Light : Component

@@ -20,7 +20,6 @@ namespace UnityEngine
 
 		public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
 		public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
-		public override string ToString() => $"({x:F2}, {y:F2})";
 	}
 
 	public struct Vector3
@@ -59,7 +58,6 @@ namespace UnityEngine
 		public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
 		public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
 		public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
-		public static Vector3 operator *(float d, Vector3 a) => a * d;
 		public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
 		// Approximate, as in Unity.
 		public static bool operator ==(Vector3 a, Vector3 b) => Dot(a - b, a - b) < 1e-10f;
@@ -91,8 +89,8 @@ namespace UnityEngine
 		public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
 		{
 			Vector3 f = forward.normalized;
-			Vector3 r = Vector3.Cross(upwards, f).normalized;
 			if (f == Vector3.zero) return identity;
+			Vector3 r = Vector3.Cross(upwards, f).normalized;
 			if (r == Vector3.zero) r = Vector3.Cross(Vector3.forward, f).normalized;
 			Vector3 u = Vector3.Cross(f, r);
 			var m = new Num.Matrix4x4(r.x, r.y, r.z, 0, u.x, u.y, u.z, 0, f.x, f.y, f.z, 0, 0, 0, 0, 1);
@@ -112,7 +110,7 @@ namespace UnityEngine
 				if (MathF.Abs(sx) > 0.99999f)
 				{
 					// Looking straight up or down: Y and Z turn about the same axis, so Z is taken as 0.
-					ey = 2 * MathF.Atan2(y, w) * MathF.Sign(sx);
+					ey = MathF.Atan2(2 * (w * y - x * z), 1 - 2 * (y * y + z * z));
 					ez = 0;
 				}
 				else

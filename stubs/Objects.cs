@@ -47,7 +47,7 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public Transform transform { get; }
 
-		public GameObject(string name = "New Game Object")
+		public GameObject(string name)
 		{
 			this.name = name;
 			transform = new Transform { gameObject = this };
@@ -106,8 +106,7 @@ namespace UnityEngine
 	{
 		public GameObject gameObject { get; internal set; }
 		public Transform transform => gameObject.transform;
-		public override string name { get => gameObject.name; set => gameObject.name = value; }
-		public string tag => gameObject.tag;
+		public override string name => gameObject.name;
 
 		public bool CompareTag(string tag) => gameObject.CompareTag(tag);
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
@@ -123,8 +122,8 @@ namespace UnityEngine
 		internal readonly List<Transform> children = new List<Transform>();
 		Transform parentTransform;
 
-		public Vector3 localPosition = Vector3.zero;
-		public Quaternion localRotation = Quaternion.identity;
+		internal Vector3 localPosition = Vector3.zero;
+		internal Quaternion localRotation = Quaternion.identity;
 
 		/// <summary>Setting the parent keeps the world position and rotation, as in Unity.</summary>
 		public Transform parent

@@ -32,10 +32,9 @@ namespace UnityEngine
 
 	public class BoxCollider : Collider
 	{
-		public Vector3 center = Vector3.zero;
 		public Vector3 size = new Vector3(1, 1, 1);
 
-		public override Bounds bounds => new Bounds(transform.position + center, size);
+		public override Bounds bounds => new Bounds(transform.position, size);
 	}
 
 	public struct Bounds

@@ -85,7 +85,7 @@ public class PlayerTests
     }
 
     [Fact]
-    public void WallSlide_UsesHangGravityAndWallJumpPushesAway()
+    public void WallSlide_UsesHangGravityAndDetachAndWallJumpsPushAway()
     {
         RobinMovement player = Host.Level();
         player.transform.position = new Vector3(-8, 1, 0);
@@ -96,6 +96,17 @@ public class PlayerTests
         Assert.True(player.IsWallSliding());
         Assert.Equal(-9.5f, player.transform.position.x, 3);
         Assert.Equal(-4, Host.Velocity(player).y);
+
+        // Leaving the wall, a jump is still a wall jump (50), not a double jump (70).
+        Input.SetAxis("Horizontal", 1);
+        Host.Frames(4);
+        Assert.False(player.IsWallSliding());
+        Host.Jump();
+        Assert.Equal(50, Host.Velocity(player).y);
+
+        Input.SetAxis("Horizontal", -1);
+        Host.Frames(15);
+        Assert.True(player.IsWallSliding());
         Input.SetAxis("Horizontal", 0);
         Host.Jump();
         Assert.Equal(new Vector3(10, 50, 0), Host.Velocity(player));
