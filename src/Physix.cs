@@ -177,10 +177,11 @@ public class Physix : MonoBehaviour
         foreach (Collider each in Colliders)
         {
             Vector3 candidate = each.ClosestPoint(point);
-            if (Vector3.Distance(candidate, point) < distance)
+            float candidateDistance = Vector3.Distance(candidate, point);
+            if (candidateDistance < distance)
             {
                 closest = candidate;
-                distance = Vector3.Distance(candidate, point);
+                distance = candidateDistance;
             }
         }
         return closest;

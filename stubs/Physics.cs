@@ -93,12 +93,13 @@ namespace UnityEngine
 		{
 			List<GameObject> active = Engine.objects.Where(o => o.activeInHierarchy).ToList();
 			List<Collider> colliders = active.SelectMany(o => o.components).OfType<Collider>().Where(c => c.enabled).ToList();
+			Dictionary<Collider, Rigidbody> bodyOf = colliders.ToDictionary(c => c, c => c.body);
 			var contacts = new Dictionary<(Collider, Collider), Vector3>();
 			foreach (Rigidbody body in active.SelectMany(o => o.components).OfType<Rigidbody>().ToList())
 			{
 				body.transform.position += body.velocity * Time.deltaTime;
-				foreach (Collider own in colliders.Where(c => !c.isTrigger && c.body == body))
-					foreach (Collider other in colliders.Where(c => !c.isTrigger && c.body != body && !ignored.Contains((own, c))))
+				foreach (Collider own in colliders.Where(c => !c.isTrigger && bodyOf[c] == body))
+					foreach (Collider other in colliders.Where(c => !c.isTrigger && bodyOf[c] != body && !ignored.Contains((own, c))))
 						if (Separate(body, own, other, out Vector3 normal)) contacts[(own, other)] = normal;
 			}
 			foreach (var pair in contacts)
@@ -112,7 +113,7 @@ namespace UnityEngine
 				for (int j = i + 1; j < colliders.Count; j++)
 				{
 					Collider a = colliders[i], b = colliders[j];
-					if ((a.isTrigger || b.isTrigger) && (a.body == null || a.body != b.body) && !ignored.Contains((a, b)) && Overlap(a.bounds, b.bounds).Min() > 0)
+					if ((a.isTrigger || b.isTrigger) && (bodyOf[a] == null || bodyOf[a] != bodyOf[b]) && !ignored.Contains((a, b)) && Overlap(a.bounds, b.bounds).Min() > 0)
 						overlaps.Add((a, b));
 				}
 			foreach (var (a, b) in overlaps.Where(p => !overlapping.Contains(p)))
