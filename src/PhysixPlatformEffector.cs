@@ -42,7 +42,7 @@ public class PhysixPlatformEffector : MonoBehaviour
             actives[i] = AllPhysix[i] != null;
             // An object whose platformframe is this frame or later passes through every platform,
             // whatever its direction.
-            pass[i] = AllPhysix[i].platformframe >= Time.frameCount;
+            pass[i] = actives[i] && AllPhysix[i].platformframe >= Time.frameCount;
             if (actives[i]) centers[i] = AllPhysix[i].GetColliderCenter();
         }
 

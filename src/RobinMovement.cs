@@ -113,12 +113,13 @@ public class RobinMovement : MonoBehaviour
         return isJumping;
 	}
     /// <summary>
-    /// When disabled, HandleInputs is skipped and direction keeps its last value. Jump still reads
-    /// input directly.
+    /// When disabled, HandleInputs is skipped and direction is cleared, so the player stops. Jump
+    /// still reads input directly.
     /// </summary>
     public void SetMovement(bool _canMove)
 	{
         isMovementEnabled = _canMove;
+        if (!_canMove) direction = Vector2.zero;
 	}
     public bool IsMovementEnabled()
 	{

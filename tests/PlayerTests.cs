@@ -43,11 +43,12 @@ public class PlayerTests
         Host.Frames(6);
         Assert.Equal(0, Host.Velocity(player).x);
 
-        player.SetMovement(false);
+        // Disabled while running right, the player stops and stays stopped.
         Input.SetAxis("Horizontal", 1);
+        Host.Frames(3);
+        player.SetMovement(false);
         Host.Frames(10);
         Assert.Equal(0, Host.Velocity(player).x);
-        // Facing left since the turn, so the first step right is a turn too.
         player.SetMovement(true);
         Host.Frames(3);
         Assert.True(Host.Velocity(player).x > 0);
@@ -144,8 +145,8 @@ public class PlayerTests
         Assert.False(animator.GetBool("Dive"));
 
         Assert.Equal(Host.Velocity(player).x, animator.GetFloat("VelocityX"));
-        // The speed before the step's friction of 1.
-        Assert.Equal(Host.Velocity(player).x + 1, animator.GetFloat("LastVelocity"));
+        // The picture window stops the player; LastVelocity keeps the run's speed before friction.
+        Assert.Equal(8, animator.GetFloat("LastVelocity"));
         Assert.True(animator.GetBool("isGrounded"));
         Assert.False(animator.GetBool("Jump"));
         Host.Jump();
