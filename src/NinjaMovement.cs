@@ -113,8 +113,6 @@ public class NinjaMovement : MonoBehaviour
     {
         // Variables
         float inputAxis = Input.GetAxisRaw("Horizontal");
-        // Raw axis gives -1, 0 or 1, so normalizing leaves the value as it is.
-        Vector3 inputDir = new Vector3(inputAxis, 0, 0).normalized;
         // Set "isMoving"
         if (inputAxis != 0 && canMove)
         {
